@@ -25,6 +25,7 @@ public class Man : MonoBehaviour {
 		nAgent.SetDestination(exit);
 		StartCoroutine(PathUpdate());
 		StartCoroutine(DropBreadcrumb());
+		StartCoroutine(TickDelay());
 	}
 	IEnumerator TickDelay(){
 		while(true){
@@ -118,6 +119,7 @@ public class Man : MonoBehaviour {
 	void OnTriggerEnter(Collider c){
 		if(c.GetComponent<Node>()){
 			Node n = c.GetComponent<Node>();
+			if(! memory.Contains(n)) StartCoroutine(Nervous());
 			if(! memory.Contains(n))
 				memory.Add(n);
 		}
