@@ -57,7 +57,7 @@ namespace UnityEngine {
 
 		// Keeps the object and its children out of the scene, as a prefab to Instantiate.
 		public static void Prefab(GameObject go){
-			foreach(GameObject g in Tree(go)){ g.prefab = true; objects.Remove(g); }
+			foreach(GameObject g in Tree(go)) objects.Remove(g);
 		}
 		// Starts a run at the clock's zero with the given scene.
 		public static void Begin(int scene){

@@ -27,7 +27,6 @@ namespace UnityEngine {
 	public class GameObject : Object {
 		public string tag = "Untagged";
 		internal List<Component> components = new List<Component>();
-		internal bool prefab;
 		public Transform transform { get; private set; }
 		public GameObject(string name){
 			this.name = name;
