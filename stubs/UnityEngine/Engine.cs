@@ -162,7 +162,7 @@ namespace UnityEngine {
 			return copy;
 		}
 		internal static Object[] Find(Type type){
-			Component[] found = Live<Component>().Where(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray();
+			Component[] found = Live<Component>().Where(c => type.IsInstanceOfType(c)).ToArray();
 			Object[] result = (Object[])Array.CreateInstance(type, found.Length);
 			Array.Copy(found, result, found.Length);
 			return result;
