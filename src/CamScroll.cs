@@ -19,8 +19,8 @@ public class CamScroll : MonoBehaviour {
 	void Start(){
 		instance = this;
 		grunts = new List<Grunt>(FindObjectsOfType(typeof(Grunt)) as Grunt[]);
-		NextGrunt();
 		fov = Camera.main.fov;
+		NextGrunt();
 	}
 	void NextGrunt(){
 		if(grunts.Count <= 0) return;
@@ -49,11 +49,10 @@ public class CamScroll : MonoBehaviour {
 		if(Eternal.gameStarted) StartCoroutine(Zoom());
 	}
 	/// <summary>
-	/// Widens the view by 30% over 0.5 s, eases back over 1 s, then snaps to the exact start value.
+	/// Widens the view by 30% over 0.5 s, eases back over 1 s, then snaps to fov, read in Start.
 	/// </summary>
 	public IEnumerator Zoom(){
 		float t = 0f;
-		float fov = Camera.main.fov;
 		while(t < 1f){
 			t += Time.deltaTime / 0.5f;
 			Camera.main.fov = Mathf.Lerp(fov,fov * 1.3f,t);
@@ -86,8 +85,8 @@ public class CamScroll : MonoBehaviour {
 	bool wasStarted = true;
 	void Update(){
 		if(!Eternal.gameStarted){
-			// Keeps pushing the deadline forward so the timer cannot expire before play starts.
-			cmdTimestamp = Time.time + cmdTime;
+			// Keeps pushing the turn's start forward so the timer cannot expire before play starts.
+			cmdTimestamp = Time.time;
 			if(wasStarted){ 
 				// fov holds the value read in Start; the widened view is 2.5 times that, e.g. 60
 				// becomes 150.

@@ -137,9 +137,9 @@ public class Man : MonoBehaviour {
 		}
 	}
 	void Update(){
-		if(nAgent.velocity.sqrMagnitude > 0){
-			// The 0.2 floor keeps the walk cycle moving at low speed; nAgent.speed is 0 during the
-			// briefing, giving an infinite ratio.
+		if(nAgent.velocity.sqrMagnitude > 0 && nAgent.speed > 0){
+			// The 0.2 floor keeps the walk cycle moving at low speed; skipped while nAgent.speed is
+			// 0, where the ratio would be infinite.
 			anim["WalkCycle"].speed = nAgent.velocity.magnitude / nAgent.speed + 0.2f;
 		}
 		if(memory.Count > 0){

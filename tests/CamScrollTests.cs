@@ -24,13 +24,14 @@ public class CamScrollTests {
 		Assert.True(second.transform.position.x < -5f && second.transform.forward.x < -0.9f);
 		Assert.Equal(Vector3.zero, first.transform.position);
 		Engine.SetAxis("Vertical", 0f);
-		Play.Run(10f);
+		Play.Run(5f);
 		Assert.True(first.selected.enabled && !second.selected.enabled);
 		Assert.True(cam.fov > 60f);
-		Play.Run(1f);
-		Assert.Equal(60f, cam.fov);
+		// A second switch within the zoom pulse still ends at the base view.
 		Object.Destroy(first.gameObject);
 		Engine.Step(2);
 		Assert.True(second.selected.enabled);
+		Play.Run(1.6f);
+		Assert.Equal(60f, cam.fov);
 	}
 }
