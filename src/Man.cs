@@ -119,9 +119,10 @@ public class Man : MonoBehaviour {
 	void OnTriggerEnter(Collider c){
 		if(c.GetComponent<Node>()){
 			Node n = c.GetComponent<Node>();
-			if(! memory.Contains(n)) StartCoroutine(Nervous());
-			if(! memory.Contains(n))
+			if(! memory.Contains(n)){
+				StartCoroutine(Nervous());
 				memory.Add(n);
+			}
 		}
 	}
 	IEnumerator Nervous(){
